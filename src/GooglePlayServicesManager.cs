@@ -1,8 +1,5 @@
 using UnityEngine;
 using GooglePlayGames;
-#if UNITY_ANDROID
-using GooglePlayGames.BasicApi;
-#endif
 using UnityEngine.SocialPlatforms;
 
 public class GooglePlayServicesManager : MonoBehaviour {

@@ -4,7 +4,6 @@ using Facebook.Unity;
 using Soomla;
 using Soomla.Profile;
 using System;
-using Soomla.Highway;
 
 /// <summary>
 /// SharedInstance is assigned in Start, so callers running before this object's Start see null.

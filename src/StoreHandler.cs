@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.UI;
 
 /// <summary>
 /// Store popup; each button handler plays the click sound, then asks InappManager for a product by
