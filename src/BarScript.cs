@@ -15,14 +15,14 @@ public class BarScript : MonoBehaviour {
 	public void PopulateTimerBar(int time) {
 		int min = time / 60;
 		int sec = time % 60;
-		coinImage.SetActive(true);
+		timerImage.SetActive(true);
 		string dispTime = string.Format("{0:00}:{1:00}",min,sec);
 		barText.text = dispTime;
 		gameObject.SetActive(true);
 	}
 
 	public void PopulateCoinBar(int coin) {
-		timerImage.SetActive(true);
+		coinImage.SetActive(true);
 		barText.text = coin.ToString();
 		gameObject.SetActive(true);
 	}

@@ -31,16 +31,14 @@ public class Bubble : MonoBehaviour {
 			this.GetComponent<tk2dUIDragItem>().ButtonRelease();
 		}
 		SoundManager.SharedInstance.PlayButtonEffect();		
-		// Charges the power-up cost on every press, before checking whether the bubble is already
-		// active.
-		bool canMove = GamePlayManager.SharedInstance.subPowerUpCost (10000);
-		
-		if (!canMove) {
-			return;
-		}	
-		// First activation leaves a small clone in place so another bubble is available, then
-		// enlarges this one.
+		// First activation charges the cost, leaves a small clone in place so another bubble is
+		// available, then enlarges this one.
 		if(!isActive_){
+			bool canMove = GamePlayManager.SharedInstance.subPowerUpCost (10000);
+			
+			if (!canMove) {
+				return;
+			}	
 			isActive_ = true;
 			GameObject clone = (GameObject) Instantiate( gameObject );
 			clone.transform.parent = transform.parent;

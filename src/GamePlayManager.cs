@@ -303,9 +303,7 @@ public class GamePlayManager : MonoBehaviour {
 	
 	public bool subPowerUpCost(int powerUpCost)
 	{
-		// Integer division makes the affordability test compare cost/1000, so a cost of 1500 only
-		// needs a balance of at least 1, while the full 1500 is still subtracted.
-		if(powerUpCost/1000 > totalScore_)
+		if(powerUpCost > totalScore_)
 		{
 			showNotEnough();
 			return false;

@@ -69,6 +69,9 @@ public class LevelCompleteScript : MonoBehaviour {
 	
 	void MenuClick()
 	{
+		SoundManager.SharedInstance.PlayButtonEffect();
+
+		GameManager.SharedInstance.OpenLevelScene();
 	}
 	
 	void NextClick()

@@ -31,7 +31,7 @@ public class PageController : MonoBehaviour
         {
             prvAndNextButtons[0].SetActive(false);
         }
-        pagination[0].GetComponent<SpriteRenderer>().sprite = pageinationSprites[0];
+        pagination[currentPage - 1].GetComponent<SpriteRenderer>().sprite = pageinationSprites[0];
         if (totalPages == 1)
         {
             prvAndNextButtons[1].SetActive(false);

@@ -286,7 +286,7 @@ public class boxMovement : MonoBehaviour {
         Debug.Log("Box Velocity : " + rb.velocity);
         if(GamePlayManager.SharedInstance.isRobotActive) {
             if(transform.localPosition.y <= 1.5f) {
-                if (subSpriteNumber_ == BoxType.Damaged && subSpriteNumber_ == BoxType.Fragile) {
+                if (subSpriteNumber_ == BoxType.Damaged || subSpriteNumber_ == BoxType.Fragile) {
                     Destroy (gameObject);
                 }
                 else {
@@ -355,8 +355,8 @@ public class boxMovement : MonoBehaviour {
                     InvokeRepeating("StartTimer", 1, 1);
                 }
                 GamePlayManager.SharedInstance.addBox();
-                // With the robot on, boxes with type value above 6 are removed as they enter.
-                if((int)spriteNumber > 6 && GamePlayManager.SharedInstance.isRobotActive) {
+                // With the robot on, boxes that are not a colour (type 6 and up) are removed as they enter.
+                if((int)spriteNumber >= 6 && GamePlayManager.SharedInstance.isRobotActive) {
                     destroyObject();
                 }
             }
