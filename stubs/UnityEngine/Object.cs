@@ -62,6 +62,9 @@ namespace UnityEngine {
 			}
 			return default(T);
 		}
+		public T[] GetComponents<T>() {
+			return components.FindAll(c => c is T && !c.destroyed).ConvertAll(c => (T)(object)c).ToArray();
+		}
 		// The object itself first, then its active children.
 		public T GetComponentInChildren<T>() {
 			T found = GetComponent<T>();
