@@ -37,12 +37,17 @@ static class Play {
 		type.GetField(field, BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, Activator.CreateInstance(type, true));
 	}
 
-	// The game scene of that level, opened from the stage and level menus.
+	// The game scene of that level, opened from the main menu (a fresh game's unless it is open)
+	// through the stage and level menus, that level unlocked.
 	public static GamePlayManager Level(int stage, int level, bool start = true) {
-		Start("StageMenuScene");
+		if (Application.loadedLevelName != "MainMenu") {
+			Start("MainMenu");
+		}
 		if (PlayerPrefs.GetInt("unlock_level40" + stage, 0) < level) {
 			PlayerPrefs.SetInt("unlock_level40" + stage, level);
 		}
+		Host.Frame();
+		Tap("ButtonEventsScript", "StartButtonClick");
 		Host.Frame();
 		Tap("StageButtonScript" + stage, "LoadLevel");
 		Host.Frame();
