@@ -136,7 +136,7 @@ public class GameTests {
 		Host.Run(0.6f);
 		Assert.False(mystery.GetComponent<SpriteRenderer>().enabled);
 		Play.Drag(mystery.gameObject, TruckOf(mystery).x, TruckOf(mystery).y);
-		Assert.Equal(1, Count(9));
+		Assert.Equal(5500, game.score_);
 
 		boxMovement chemical = Spawn(BoxType.Chemical, 1.5f);
 		Play.Drag(chemical.gameObject, -2.5f, 1f);
@@ -151,6 +151,7 @@ public class GameTests {
 		Play.Drag(fragile.gameObject, -2.5f, 1f);
 		Assert.Equal(1, Count(14));
 
+		game = Quiet(3, 6);
 		boxMovement damaged = Spawn(BoxType.Damaged, 1f);
 		Assert.False(damaged.applyFragile(null, true));
 		Play.Drag(game.damagedSticker, 0f, damaged.transform.position.y);
@@ -351,12 +352,17 @@ public class GameTests {
 		Assert.Equal(-1f, Play.Find("Magnet(Clone)").transform.localPosition.z);
 	}
 
-	[Fact]
-	public void PauseStopsGravityThenTimeAndTheSettingsWindowLeavesWithTimeRunning() {
+	// Level 1-2 of a game whose player has turned the main menu's tutorial off.
+	static void Open() {
 		Play.Start("MainMenu");
 		Play.Tap("ButtonEventsScript", "ToggleTutChk");
 		Play.Tap("ButtonEventsScript", "OkayButtonClick");
 		Play.Level(1, 2);
+	}
+
+	[Fact]
+	public void PauseStopsGravityThenTimeAndTheSettingsWindowLeavesWithTimeRunning() {
+		Open();
 		Play.Tap("PausedSetting", "pausedClicked");
 		Assert.Equal(Vector3.zero, Physics.gravity);
 		Assert.Equal(1f, Time.timeScale);
@@ -375,8 +381,7 @@ public class GameTests {
 		foreach (string button in new[] { "RetryButtonClick", "MenuButtonClick", "LevelButtonClick" }) {
 			string scene = button == "RetryButtonClick" ? "Stage1Scene" : button == "MenuButtonClick" ? "LevelScene" : "StageMenuScene";
 			if (button != "RetryButtonClick") {
-				Host.Load("MainMenu");
-				Play.Level(1, 2);
+				Open();
 			}
 			Play.Tap("ButtonEventsScript", "SettingButtonClick");
 			Play.Tap("ButtonEventsScript", button);

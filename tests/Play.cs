@@ -12,13 +12,14 @@ using Xunit;
 
 static class Play {
 	public static StringWriter Log;
+	static bool inMenu;
 
-	// Cleared preferences, the game's singletons made anew as at start-up, the splash scene loaded
-	// (its managers are kept), then the scene asked for.
+	// Cleared preferences, the game's and the services' static state as at start-up, the splash
+	// scene loaded (its managers are kept), then the scene asked for.
 	public static void Start(string scene = null) {
 		Host.Reset();
 		Host.Log = Log = new StringWriter();
-		foreach (Type t in typeof(Unibiller).Assembly.GetTypes().Where(t => t.Namespace == null || !t.Namespace.StartsWith("UnityEngine"))) {
+		foreach (Type t in typeof(Unibiller).Assembly.GetTypes().Where(t => t.Namespace == null || !t.Namespace.StartsWith("UnityEngine")).Concat(typeof(GameManager).Assembly.GetTypes())) {
 			foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Where(f => !f.IsLiteral && !f.IsInitOnly)) {
 				f.SetValue(null, null);
 			}
@@ -31,18 +32,20 @@ static class Play {
 		if (scene != null) {
 			Host.Load(scene);
 		}
+		inMenu = scene == "MainMenu";
 	}
 
 	static void Renew(Type type, string field) {
 		type.GetField(field, BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, Activator.CreateInstance(type, true));
 	}
 
-	// The game scene of that level, opened from the main menu (a fresh game's unless it is open)
-	// through the stage and level menus, that level unlocked.
+	// The game scene of that level, opened from the main menu (a fresh game's, unless the test has
+	// just started at the main menu) through the stage and level menus, that level unlocked.
 	public static GamePlayManager Level(int stage, int level, bool start = true) {
-		if (Application.loadedLevelName != "MainMenu") {
+		if (!inMenu) {
 			Start("MainMenu");
 		}
+		inMenu = false;
 		if (PlayerPrefs.GetInt("unlock_level40" + stage, 0) < level) {
 			PlayerPrefs.SetInt("unlock_level40" + stage, level);
 		}

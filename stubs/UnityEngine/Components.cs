@@ -135,6 +135,7 @@ namespace UnityEngine {
 
 	public static class Physics {
 		public static Vector3 gravity = new Vector3(0f, -9.81f, 0f);
+		internal static HashSet<Rigidbody2D> resting = new HashSet<Rigidbody2D>();
 
 		// Bodies move by their velocity, which grows by the gravity and shrinks by the drag; then
 		// every pair of enabled colliders with a body on one side is tested for overlap.
@@ -147,7 +148,7 @@ namespace UnityEngine {
 					go.transform.position += rb.velocity * dt;
 				}
 				Rigidbody2D rb2 = go.GetComponent<Rigidbody2D>();
-				if (rb2 != null && !rb2.isKinematic) {
+				if (rb2 != null && !rb2.isKinematic && !resting.Contains(rb2)) {
 					rb2.velocity += new Vector2(0f, -9.81f) * rb2.gravityScale * dt;
 					go.transform.position += (Vector3)(rb2.velocity * dt);
 				}
@@ -164,18 +165,21 @@ namespace UnityEngine {
 						() => { if (trigger) Both(a, b, "OnTriggerExit"); });
 				}
 			}
+			HashSet<Rigidbody2D> touched = new HashSet<Rigidbody2D>();
 			Collider2D[] flat = Live<Collider2D>();
 			for (int i = 0; i < flat.Length; i++) {
 				for (int j = i + 1; j < flat.Length; j++) {
 					Collider2D a = flat[i], b = flat[j];
 					if (a.gameObject == b.gameObject || (a.GetComponent<Rigidbody2D>() == null && b.GetComponent<Rigidbody2D>() == null)) continue;
-					Touching(seen, a, b, Overlap(a.transform, a.size, b.transform, b.size, true), () => {
+					bool overlap = Overlap(a.transform, a.size, b.transform, b.size, true);
+					if (overlap && !a.isTrigger && !b.isTrigger) {
+						Stop(a, touched); Stop(b, touched);
+					}
+					Touching(seen, a, b, overlap, () => {
 						if (a.isTrigger || b.isTrigger) {
 							Both(a, b, "OnTriggerEnter2D");
 							return;
 						}
-						// A plain stand-in for a bounce: the moving body stops.
-						Stop(a); Stop(b);
 						a.gameObject.SendMessage("OnCollisionEnter2D", new Collision2D { gameObject = b.gameObject });
 						b.gameObject.SendMessage("OnCollisionEnter2D", new Collision2D { gameObject = a.gameObject });
 					}, () => { });
@@ -183,6 +187,7 @@ namespace UnityEngine {
 			}
 			// A pair left out this frame (a collider disabled or gone) is forgotten without a message.
 			Player.touching.IntersectWith(seen);
+			resting = touched;
 		}
 
 		static void Touching(HashSet<Tuple<Object, Object>> seen, Object a, Object b, bool now, Action enter, Action exit) {
@@ -201,9 +206,14 @@ namespace UnityEngine {
 			((Component)b).gameObject.SendMessage(message, a);
 		}
 
-		static void Stop(Collider2D c) {
+		// A plain stand-in for a bounce: a moving body that touches a solid collider stops, and rests
+		// there while they touch.
+		static void Stop(Collider2D c, HashSet<Rigidbody2D> touched) {
 			Rigidbody2D rb = c.GetComponent<Rigidbody2D>();
-			if (rb != null && !rb.isKinematic) rb.velocity = Vector2.zero;
+			if (rb != null && !rb.isKinematic) {
+				rb.velocity = Vector2.zero;
+				touched.Add(rb);
+			}
 		}
 
 		// The boxes are the collider's size times the object's scale, centred on its position.

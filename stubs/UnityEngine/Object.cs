@@ -53,7 +53,7 @@ namespace UnityEngine {
 		public void SetActive(bool value) {
 			if (active == value) return;
 			active = value;
-			if (value) Player.Wake(this, true);
+			if (value) Player.Wake(this, true, true);
 		}
 
 		public T GetComponent<T>() {

@@ -49,6 +49,7 @@ namespace UnityEngine {
 			random = new System.Random(seed);
 			frame = 0; loadedLevel = -1; pendingLevel = -1; quit = false; pendingOperation = null;
 			Time.time = 0f; Time.timeScale = 1f;
+			Physics.resting.Clear();
 			Physics.gravity = new Vector3(0f, -9.81f, 0f);
 			Social.Active = null;
 		}
@@ -97,20 +98,25 @@ namespace UnityEngine {
 		}
 
 		// Awake and OnEnable, once, when an object is first active; animators start their first state.
-		internal static void Wake(GameObject go, bool children) {
+		// An object that a script activates also gets Start at once, so the script can use it.
+		internal static void Wake(GameObject go, bool children, bool start = false) {
 			if (building || go.prefab || go.IsGone || !go.activeInHierarchy) return;
 			foreach (Component c in go.components.ToArray()) {
 				if (c is MonoBehaviour mb && !mb.awoken) {
 					mb.awoken = true;
 					Call(mb, "Awake");
 					if (mb.enabled && !mb.IsGone) Call(mb, "OnEnable");
+					if (start && mb.enabled && !mb.IsGone) {
+						mb.started = true;
+						Call(mb, "Start");
+					}
 				} else if (c is Animator an && !an.started) {
 					an.started = true;
 					an.Fire(null, null);
 				}
 			}
 			if (!children) return;
-			foreach (Transform t in go.transform.children.ToArray()) Wake(t.gameObject, true);
+			foreach (Transform t in go.transform.children.ToArray()) Wake(t.gameObject, true, start);
 		}
 
 		internal static void Schedule(MonoBehaviour target, GameObject receiver, string method, float delay, float rate) {
