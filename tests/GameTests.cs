@@ -83,12 +83,29 @@ public class GameTests {
 	}
 
 	[Fact]
+	public void EveryLevelOpensWithItsGoalsOnTheObjectiveScreen() {
+		for (int stage = 1; stage <= 5; stage++) {
+			for (int level = 1; level <= 15; level++) {
+				Play.Level(stage, level, false);
+				JsonData goals = GameManager.SharedInstance.levelData.boxes_obj;
+				string[] keys = ((System.Collections.IDictionary)goals).Keys.Cast<string>().ToArray();
+				BoxScript[] slots = Play.Get<ObjectiveScript>("ObjectiveScript").boxes;
+				Assert.True(keys.Length > 1, stage + "-" + level);
+				for (int i = 1; i < keys.Length; i++) {
+					Assert.Equal(((int)goals[keys[i]]).ToString(), slots[i].boxCount.text);
+				}
+				Assert.All(Host.Errors, e => Assert.Contains("LevelButtonScript.LoadLevel", e));
+			}
+		}
+	}
+
+	[Fact]
 	public void BoxDroppedOnItsTruckScoresElsewhereGoesBack() {
 		GamePlayManager game = Play.Level(1, 1);
 		Assert.True(Play.Until(() => Play.Boxes().Length > 0, 3f));
 		boxMovement box = Play.Boxes()[0];
 		int colour = (int)box.spriteNumber + 1;
-		Assert.NotEmpty(Host.Objects.Where(o => o.name.EndsWith("(Clone)") && o.transform.position.y >= 2f));
+		Assert.Contains(Host.Objects, o => o.name.EndsWith("(Clone)") && o.transform.position.y >= 2f);
 		Play.Drag(box.gameObject, 1.5f, -1f);
 		Assert.Equal(0f, box.transform.position.x);
 		Play.Drag(box.gameObject, TruckOf(box).x, TruckOf(box).y);
