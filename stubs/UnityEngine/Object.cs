@@ -151,9 +151,9 @@ namespace UnityEngine {
 		public void InvokeRepeating(string methodName, float time, float repeatRate) {
 			Player.Schedule(this, null, methodName, time, repeatRate);
 		}
-		public void CancelInvoke() { Player.timers.RemoveAll(t => t.target == this); }
+		public void CancelInvoke() { Player.timers.RemoveAll(t => ReferenceEquals(t.target, this)); }
 		public void CancelInvoke(string methodName) {
-			Player.timers.RemoveAll(t => t.target == this && t.method == methodName);
+			Player.timers.RemoveAll(t => ReferenceEquals(t.target, this) && t.method == methodName);
 		}
 		public Coroutine StartCoroutine(IEnumerator routine) { return Player.StartCoroutine(this, routine); }
 	}
