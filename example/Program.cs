@@ -53,8 +53,7 @@ public static class Program {
 		} else if (command == "drag" && (words.Length == 4 || words.Length == 5)) {
 			GameObject go = Find(words[1]);
 			Vector3 to = new Vector3(Number(words[2]), Number(words[3]), words.Length == 5 ? Number(words[4]) : go.transform.position.z);
-			tk2dUIDragItem item = null;
-			for (Transform t = go.transform; t != null && item == null; t = t.parent) item = t.GetComponent<tk2dUIDragItem>();
+			tk2dUIDragItem item = go.GetComponentInParent<tk2dUIDragItem>();
 			if (item != null) {
 				Host.Frame(() => { item.Press(go); item.Move(to); });
 				Host.Frame(() => item.Lift(go));

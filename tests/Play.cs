@@ -24,8 +24,8 @@ static class Play {
 				f.SetValue(null, null);
 			}
 		}
-		Renew(typeof(GameManager), "sharedInstance");
-		Renew(typeof(AchievementsManager), "sharedInstance");
+		Renew<GameManager>();
+		Renew<AchievementsManager>();
 		GameConstants.gameGravity = -2f;
 		Scenes.Setup();
 		Host.Load("SplashScene");
@@ -35,8 +35,11 @@ static class Play {
 		inMenu = scene == "MainMenu";
 	}
 
-	static void Renew(Type type, string field) {
-		type.GetField(field, BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, Activator.CreateInstance(type, true));
+	// A singleton made anew, as at start-up, reading what is saved.
+	public static T Renew<T>() {
+		T made = (T)Activator.CreateInstance(typeof(T), true);
+		typeof(T).GetField("sharedInstance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, made);
+		return made;
 	}
 
 	// The game scene of that level, opened from the main menu (a fresh game's, unless the test has
@@ -82,10 +85,7 @@ static class Play {
 
 	// A touch down on the object, its drag item moved there, a frame, the touch lifted.
 	public static void Drag(GameObject go, float x, float y) {
-		tk2dUIDragItem item = null;
-		for (Transform t = go.transform; item == null && t != null; t = t.parent) {
-			item = t.GetComponent<tk2dUIDragItem>();
-		}
+		tk2dUIDragItem item = go.GetComponentInParent<tk2dUIDragItem>();
 		Vector3 to = new Vector3(x, y, go.transform.position.z);
 		Host.Frame(() => { item.Press(go); item.Move(to); });
 		Host.Frame(() => item.Lift(go));

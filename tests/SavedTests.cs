@@ -1,17 +1,8 @@
-using System;
-using System.Reflection;
 using GooglePlayGames;
 using UnityEngine;
 using Xunit;
 
 public class SavedTests {
-	// A singleton made anew, as at start-up, reading what is saved.
-	internal static T Renew<T>() {
-		T made = (T)Activator.CreateInstance(typeof(T), true);
-		typeof(T).GetField("sharedInstance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, made);
-		return made;
-	}
-
 	static bool Tappable(string name) {
 		return Play.Get<Collider>(name).enabled;
 	}
@@ -33,7 +24,7 @@ public class SavedTests {
 		Assert.Null(gm.GetStageDetail(5));
 
 		PlayerPrefs.SetInt("unlock_stage40", 2);
-		gm = Renew<GameManager>();
+		gm = Play.Renew<GameManager>();
 		gm.CurrentStage = 1;
 		gm.UpdateUnlockStageCount();
 		Assert.Equal(2, gm.UnLockStages);

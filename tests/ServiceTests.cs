@@ -105,7 +105,7 @@ public class ServiceTests {
 		AchievementsManager.SharedInstance.IncTarBoxCount();
 		Assert.Equal(100.0, PlayGamesPlatform.Achievements["YOUR_ACHIEVEMENT_ID_3_0"]);
 		// The count is saved and read back by the next run's manager.
-		SavedTests.Renew<AchievementsManager>();
+		Play.Renew<AchievementsManager>();
 		for (int i = 0; i < 40; i++) {
 			AchievementsManager.SharedInstance.IncTarBoxCount();
 		}

@@ -65,6 +65,11 @@ namespace UnityEngine {
 		public T[] GetComponents<T>() {
 			return components.FindAll(c => c is T && !c.destroyed).ConvertAll(c => (T)(object)c).ToArray();
 		}
+		// The object itself first, then its parents.
+		public T GetComponentInParent<T>() {
+			T found = GetComponent<T>();
+			return found != null || transform.parent == null ? found : transform.parent.gameObject.GetComponentInParent<T>();
+		}
 		// The object itself first, then its active children.
 		public T GetComponentInChildren<T>() {
 			T found = GetComponent<T>();
