@@ -260,6 +260,7 @@ public class GameManager  {
 		{
 			currentLevel=1;
 			currentStage++;
+			populateUnlockLevels();
 		}
 		loadLevel(currentLevel);
 		}

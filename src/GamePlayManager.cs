@@ -321,18 +321,18 @@ public class GamePlayManager : MonoBehaviour {
 		Time.timeScale = 0;
 	}
 	
-	public void updateTrucks()
+	public bool updateTrucks()
 	{
 		// Truck level 3 is the maximum, and calls made at that level do nothing.
 		if(GameManager.SharedInstance.TruckLevel >= 3)
 		{
-			return;
+			return false;
 		}
 		int upgradeCost = 	GameManager.SharedInstance.getUpgradeCost();
 		if(upgradeCost > totalScore_)
 		{
 			showNotEnough();
-			return;
+			return false;
 		}
 		else{
 			subtractTotalScore(upgradeCost);
@@ -352,7 +352,7 @@ public class GamePlayManager : MonoBehaviour {
 			truckScript.updateProgressBar(upgradeprogress);
 			truck.GetComponent<SpriteRenderer>().sprite = Resources.Load ("CargoShalgo/Stages/"+stageNo+"/Trucks/"+updateLevel+"/Truck"+i, typeof(Sprite)) as Sprite;
 		}
-		
+		return true;
 	}
 	
 	public Sprite getBoxSprite(BoxType type)
@@ -615,6 +615,7 @@ public class GamePlayManager : MonoBehaviour {
 	
 	public void levelCompleted()
 	{
+		CancelInvoke("TimeLeft");
 		Invoke ("showCharboostAds", 2f);
 		addTotalScore (score_);
 		levelCompletePopUp.SetActive (true);

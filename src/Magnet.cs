@@ -24,7 +24,7 @@ public class Magnet : MonoBehaviour
 
     void OnUp()
     {
-        if (isCollided_)
+        if (isCollided_ && isActive_)
         {
             isCollided_ = false;
             GetComponent<SpriteRenderer>().enabled = false;

@@ -44,6 +44,7 @@ public class PreviousSceneLoader : MonoBehaviour {
 			} else if (loadedScenes.Count > 0) {
 				string scene = loadedScenes [loadedScenes.Count - 1];
 				loadedScenes.RemoveAt (loadedScenes.Count - 1);
+				Time.timeScale = 1;
 				Application.LoadLevel (scene);
 			} else {
 				Application.Quit ();

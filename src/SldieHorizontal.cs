@@ -78,7 +78,11 @@ public class SldieHorizontal : MonoBehaviour {
 	private void upgradeClicked()
 	{
 		SoundManager.SharedInstance.PlayButtonEffect ();
-		GamePlayManager.SharedInstance.updateTrucks ();
+		bool isSuccess = GamePlayManager.SharedInstance.updateTrucks ();
+		if (!isSuccess) {
+			return;
+		}
+
 		GameManager.SharedInstance.levelData.powerUsed ("1", 1);
 	}
 

@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// The fragile or damaged sticker: dropped on a box it puts itself on that box, then goes back
-/// where it started for the next box.
+/// The fragile or damaged sticker: dropped on a box of its own kind it puts itself on that box,
+/// then goes back where it started for the next box.
 /// </summary>
 public class Sticker : MonoBehaviour {
 	public bool isFragile;
@@ -15,7 +15,8 @@ public class Sticker : MonoBehaviour {
 
 	void OnTriggerEnter (Collider col) {
 		boxMovement box = col.gameObject.GetComponent<boxMovement> ();
-		if (box != null) {
+		BoxType kind = isFragile ? BoxType.Fragile : BoxType.Damaged;
+		if (box != null && box.subSpriteNumber_ == kind) {
 			box_ = box;
 		}
 	}

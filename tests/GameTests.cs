@@ -170,6 +170,7 @@ public class GameTests {
 
 		game = Quiet(3, 6);
 		boxMovement damaged = Spawn(BoxType.Damaged, 1f);
+		Spawn(BoxType.Gray, 1.3f);
 		Assert.False(damaged.applyFragile(null, true));
 		Play.Drag(game.damagedSticker, 0f, damaged.transform.position.y);
 		Assert.Equal("damagedSticker", damaged.childBox_.GetComponent<SpriteRenderer>().sprite.name);
@@ -195,6 +196,11 @@ public class GameTests {
 		Host.Run(1f);
 		Assert.Equal("00:00", game.timeCounter.text);
 		Assert.True(game.levelFailedPopUp.activeSelf);
+
+		game = Play.Level(1, 5);
+		game.levelCompleted();
+		Host.Run(91f);
+		Assert.False(game.levelFailedPopUp.activeSelf);
 	}
 
 	[Fact]
@@ -244,6 +250,12 @@ public class GameTests {
 		GamePlayManager.SharedInstance.levelCompleted();
 		Play.Tap("LevelCompleteScript", "MenuClick");
 		Assert.Equal("LevelScene", Application.loadedLevelName);
+
+		Play.Level(1, 15).levelCompleted();
+		Play.Tap("LevelCompleteScript", "NextClick");
+		Host.Frame();
+		GamePlayManager.SharedInstance.levelCompleted();
+		Assert.Equal(2, PlayerPrefs.GetInt("unlock_level402"));
 	}
 
 	[Fact]
@@ -304,6 +316,7 @@ public class GameTests {
 		Play.Start("MainMenu");
 		PlayerPrefs.SetInt("totalScore", 50);
 		GamePlayManager game = Play.Level(1, 14);
+		GameManager.SharedInstance.levelData.power_obj["1"] = 1;
 		foreach (string power in new[] { "moneyPlantClicked", "robotClicked", "upgradeClicked" }) {
 			Play.Tap("SldieHorizontal", power);
 			Assert.True(game.notEnoughPopUp.activeSelf);
@@ -316,6 +329,13 @@ public class GameTests {
 		Assert.Equal(50, PlayerPrefs.GetInt("totalScore"));
 		Assert.Equal(1, game.moneyPlant);
 		Assert.False(game.isRobotActive);
+		Assert.Equal(1, (int)GameManager.SharedInstance.levelData.power_obj["1"]);
+		Play.Tap("GamePlayManager", "HideNotEnoughPopup");
+		Play.Drag(game.powerUps[5], -2.5f, 1f);
+		Play.Tap("GamePlayManager", "HideNotEnoughPopup");
+		Play.Tap("Magnet", "OnDown");
+		Play.Tap("Magnet", "OnUp");
+		Assert.False(game.trucks[0].GetComponent<Truck>().isMagnet_);
 	}
 
 	[Fact]

@@ -46,6 +46,9 @@ public class MenuTests {
 		Host.PressKey(KeyCode.Escape);
 		Assert.True(store == null, "the store is not destroyed");
 		Assert.Equal("Stage1Scene", Application.loadedLevelName);
+		Host.PressKey(KeyCode.Escape);
+		Assert.Equal("LevelScene", Application.loadedLevelName);
+		Assert.Equal(1f, Time.timeScale);
 	}
 
 	[Fact]
