@@ -12,6 +12,7 @@ public static class GameScene {
 		GameObject hud = Scenes.Make("hud", null, 0f, 4.5f);
 		game.scoreLabel_ = Scenes.Label("scoreLabel_", hud);
 		game.livesLabel_ = Scenes.Label("livesLabel_", hud);
+		game.livesLabel_.text = "6/6";
 		game.totalScoreLabel_ = Scenes.Label("totalScoreLabel_", hud);
 		game.timeCounter = Scenes.Label("timeCounter", hud);
 		game.timerBar = Scenes.Hidden(Scenes.Make("timerBar", hud));

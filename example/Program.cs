@@ -104,12 +104,35 @@ public static class Program {
 		TextMesh text = go.GetComponent<TextMesh>();
 		if (label != null) Console.WriteLine("  text " + Format(label.text));
 		else if (text != null) Console.WriteLine("  text " + Format(text.text));
+		foreach (Renderer r in go.GetComponents<Renderer>()) {
+			SpriteRenderer sprite = r as SpriteRenderer;
+			Material material = Host.Material(r);
+			Line(r, (sprite == null ? "" : " sprite " + Asset(sprite.sprite)) + (material == null ? "" : " texture offset " + material.mainTextureOffset));
+		}
+		foreach (AudioSource a in go.GetComponents<AudioSource>()) {
+			Line(a, " clip " + Asset(a.clip) + ", volume " + Format(a.volume) + (a.isPlaying ? ", playing" : ", not playing")
+				+ ", played [" + a.played.Count + "]" + (a.played.Count == 0 ? "" : " " + string.Join(", ", a.played.Select(Asset))));
+		}
+		foreach (Animator a in go.GetComponents<Animator>()) {
+			Line(a, string.Join(",", Host.Parameters(a).Select(p => " " + p.Key + " = " + Format(p.Value))));
+		}
+		foreach (Behaviour c in go.GetComponents<Collider>().Concat<Behaviour>(go.GetComponents<Collider2D>())) Line(c, "");
 		foreach (MonoBehaviour script in Scripts(go)) {
 			Console.WriteLine("  " + script.GetType().Name + (script.enabled ? "" : " (disabled)"));
 			foreach (FieldInfo f in script.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public)) {
 				if (f.DeclaringType.IsSubclassOf(typeof(MonoBehaviour))) Console.WriteLine("    " + f.Name + " = " + Format(f.GetValue(script)));
 			}
 		}
+	}
+
+	// A component's line: its type, what it shows or plays, and whether it is disabled.
+	static void Line(Behaviour component, string state) {
+		Console.WriteLine("  " + component.GetType().Name + state + (component.enabled ? "" : " (disabled)"));
+	}
+
+	// An asset's name, or none: the art and sounds the game loads are not shipped.
+	static string Asset(UnityEngine.Object asset) {
+		return asset == null ? "none" : asset.name;
 	}
 
 	// #ID as show prints it, else the first active object of that name.

@@ -98,7 +98,7 @@ public static class Scenes {
 		background.AddComponent<Renderer>();
 		background.AddComponent<ParallaxScroll>().scrollSpeed = 0.05f;
 		GameObject seagull = Make("Seagull", null, 2f, 3f);
-		seagull.AddComponent<AudioSource>();
+		seagull.AddComponent<AudioSource>().clip = new AudioClip { name = "seagull" };
 		Host.AddAnimationEvent(seagull.AddComponent<Animator>(), null, null, 1f, "onAnimStart");
 		seagull.AddComponent<Seagull>();
 	}

@@ -149,6 +149,10 @@ namespace UnityEngine {
 		public static IEnumerable<GameObject> Objects { get { return Player.objects.FindAll(o => o.activeInHierarchy); } }
 		public static IList<string> Errors { get { return Player.errors; } }
 		public static TextWriter Log { get { return Player.log; } set { Player.log = value; } }
+		// The parameters scripts have set, in the order first set.
+		public static IDictionary<string, object> Parameters(Animator animator) { return animator.values; }
+		// Null until a script asks for the renderer's material.
+		public static Material Material(Renderer renderer) { return renderer.hasMaterial ? renderer.material : null; }
 	}
 }
 

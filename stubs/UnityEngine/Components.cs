@@ -28,6 +28,7 @@ namespace UnityEngine {
 			copy.material_ = null;
 			return copy;
 		}
+		internal bool hasMaterial { get { return material_ != null; } }
 	}
 
 	public class SpriteRenderer : Renderer {
@@ -66,7 +67,7 @@ namespace UnityEngine {
 			public float delay;
 		}
 		internal List<Event> events = new List<Event>();
-		Dictionary<string, object> values = new Dictionary<string, object>();
+		internal Dictionary<string, object> values = new Dictionary<string, object>();
 		internal bool started;
 		public float speed = 1f;
 
