@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// 0 to 5 are the six colours, one for each truck; the special boxes follow in the order the
 /// levels bring them in.

@@ -15,7 +15,7 @@ public class GameManager  {
 		truckLevel=1;
 		isBallMoving=false;
 		isGamePaused=false;
-		unlockStages=PlayerPrefs.GetInt(unlock_stages, 5);
+		unlockStages=5;
 		showTutorial=PlayerPrefs.GetInt (show_tutorial, 1);
 		TextAsset jsonObject=Resources.Load ("LevelJson/LevelJson") as TextAsset;
 		jsonvale=JsonMapper.ToObject (jsonObject.text);

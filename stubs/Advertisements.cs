@@ -11,9 +11,9 @@ namespace UnityEngine.Advertisements {
 
 	public static class Advertisement {
 		static bool initialized;
-		static bool showing;
 
-		public static bool isShowing { get { return showing; } }
+		// Every ad finishes at once, so none is ever showing.
+		public static bool isShowing { get { return false; } }
 
 		public static void Initialize(string gameId, bool testMode) {
 			initialized = true;
@@ -29,9 +29,7 @@ namespace UnityEngine.Advertisements {
 		}
 
 		public static void Show(string zone, ShowOptions options) {
-			showing = true;
 			Debug.Log("Ads: showing ad in zone " + (zone ?? "default") + ": Finished");
-			showing = false;
 			if (options != null && options.resultCallback != null) {
 				options.resultCallback(ShowResult.Finished);
 			}

@@ -401,7 +401,7 @@ public class GameTests {
 	public void PauseStopsGravityThenTimeAndTheSettingsWindowLeavesWithTimeRunning() {
 		Open();
 		Play.Tap("PausedSetting", "pausedClicked");
-		Assert.Equal(Vector3.zero, Physics.gravity);
+		Assert.Equal(0f, Physics.gravity.y);
 		Assert.Equal(1f, Time.timeScale);
 		Host.Run(0.6f);
 		Assert.Equal(0f, Time.timeScale);

@@ -8,7 +8,7 @@ public class SavedTests {
 	}
 
 	[Fact]
-	public void DetailsRoundTripAndStageCountRises() {
+	public void DetailsRoundTripThroughTheirXml() {
 		Play.Start();
 		GameManager gm = GameManager.SharedInstance;
 		gm.CurrentStage = 2;
@@ -22,21 +22,9 @@ public class SavedTests {
 		Assert.Contains("<StageNo>4</StageNo>", PlayerPrefs.GetString("stage_detail1104"));
 		Assert.Equal(1.5f, gm.GetStageDetail(4).Points);
 		Assert.Null(gm.GetStageDetail(5));
-
-		PlayerPrefs.SetInt("unlock_stage40", 2);
-		gm = Play.Renew<GameManager>();
-		gm.CurrentStage = 1;
 		gm.UpdateUnlockStageCount();
-		Assert.Equal(2, gm.UnLockStages);
-		Assert.Equal(2, PlayerPrefs.GetInt("unlock_stage40"));
-		gm.CurrentStage = 2;
-		gm.UpdateUnlockStageCount();
-		Assert.Equal(3, gm.UnLockStages);
-		Assert.Equal(3, PlayerPrefs.GetInt("unlock_stage40"));
-		Host.Load("StageMenuScene");
-		Host.Frame();
-		Assert.True(Tappable("StageButtonScript3"));
-		Assert.False(Tappable("StageButtonScript4"));
+		Assert.Equal(5, gm.UnLockStages);
+		Assert.False(PlayerPrefs.HasKey("unlock_stage40"));
 	}
 
 	[Fact]

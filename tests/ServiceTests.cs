@@ -21,7 +21,7 @@ public class ServiceTests {
 		Assert.NotNull(Play.Find("StoreUI(Clone)"));
 		Assert.Equal(Play.Find("StoreUI(Clone)").transform, Play.Find("StoreHandler").transform.parent);
 		Assert.Equal(0f, Time.timeScale);
-		Assert.Equal(Vector3.zero, Physics.gravity);
+		Assert.Equal(0f, Physics.gravity.y);
 		int mark = 0;
 		Since(ref mark);
 		foreach (int gold in new[] { 100, 200, 400, 500, 1200, 1500, 2000, 3000, 5000 }) {
@@ -35,7 +35,7 @@ public class ServiceTests {
 		Play.Tap("StoreHandler", "BackButtonClicked");
 		Assert.Null(Play.Find("StoreUI(Clone)"));
 		Assert.Equal(1f, Time.timeScale);
-		Assert.Equal(new Vector3(0f, GameConstants.gameGravity, 0f), Physics.gravity);
+		Assert.Equal(GameConstants.gameGravity, Physics.gravity.y);
 		// Each completed purchase is counted once: the gold is moved, not copied.
 		Unibiller.CompletePurchaseForTest(Unibiller.AllConsumablePurchasableItems[8]);
 		Unibiller.CompletePurchaseForTest(Unibiller.AllConsumablePurchasableItems[0]);

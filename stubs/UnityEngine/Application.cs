@@ -67,7 +67,6 @@ namespace UnityEngine {
 		public static void SetFloat(string key, float value) { Player.prefs[key] = value; }
 		public static void SetString(string key, string value) { Player.prefs[key] = value; }
 		public static bool HasKey(string key) { return Player.prefs.ContainsKey(key); }
-		public static void DeleteAll() { Player.prefs.Clear(); }
 	}
 
 	public enum KeyCode {
@@ -75,7 +74,7 @@ namespace UnityEngine {
 	}
 
 	public enum TouchPhase {
-		Began, Moved, Stationary, Ended, Canceled
+		Moved, Stationary
 	}
 
 	public struct Touch {

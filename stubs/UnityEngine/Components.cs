@@ -22,7 +22,7 @@ namespace UnityEngine {
 
 	public class Renderer : Behaviour {
 		Material material_;
-		public Material material { get { return material_ ?? (material_ = new Material()); } set { material_ = value; } }
+		public Material material { get { return material_ ?? (material_ = new Material()); } }
 		internal override Component Copy() {
 			Renderer copy = (Renderer)base.Copy();
 			copy.material_ = null;
@@ -95,7 +95,7 @@ namespace UnityEngine {
 	}
 
 	public enum RigidbodyConstraints {
-		None, FreezePositionZ = 8, FreezeRotation = 112, FreezeAll = 126
+		None
 	}
 
 	public class Rigidbody : Component {

@@ -91,9 +91,6 @@ namespace UnityEngine {
 			}
 		}
 
-		public static GameObject Find(string name) {
-			return Player.objects.Find(o => o.activeInHierarchy && o.name == name);
-		}
 		public static GameObject FindGameObjectWithTag(string tag) {
 			return Player.objects.Find(o => o.activeInHierarchy && o.tag == tag);
 		}
@@ -106,7 +103,7 @@ namespace UnityEngine {
 		public GameObject gameObject { get; internal set; }
 		public Transform transform { get { return gameObject.transform; } }
 		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
-		public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
+		public string tag { set { gameObject.tag = value; } }
 		internal override bool IsGone { get { return destroyed || gameObject == null || gameObject.destroyed; } }
 		public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
 		public T GetComponentInChildren<T>() { return gameObject.GetComponentInChildren<T>(); }
@@ -141,7 +138,6 @@ namespace UnityEngine {
 			if (value != null) value.children.Add(this);
 		}
 		public Transform GetChild(int index) { return children[index]; }
-		public int childCount { get { return children.Count; } }
 		public void Rotate(Vector3 eulers) { rotation = rotation * Quaternion.Euler(eulers); }
 	}
 
