@@ -118,7 +118,7 @@ public static class Program {
 		}
 		foreach (Behaviour c in go.GetComponents<Collider>().Concat<Behaviour>(go.GetComponents<Collider2D>())) Line(c, "");
 		foreach (MonoBehaviour script in Scripts(go)) {
-			Console.WriteLine("  " + script.GetType().Name + (script.enabled ? "" : " (disabled)"));
+			Line(script, "");
 			foreach (FieldInfo f in script.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public)) {
 				if (f.DeclaringType.IsSubclassOf(typeof(MonoBehaviour))) Console.WriteLine("    " + f.Name + " = " + Format(f.GetValue(script)));
 			}
