@@ -24,6 +24,12 @@ public class Magnet : MonoBehaviour
 
     void OnUp()
     {
+        // An unpaid drop still gives the truck under it its own scale back.
+        if (isCollided_ && !isActive_)
+        {
+            isCollided_ = false;
+            collidedObject_.transform.localScale = collidedScale_;
+        }
         if (isCollided_ && isActive_)
         {
             isCollided_ = false;

@@ -336,6 +336,7 @@ public class GameTests {
 		Play.Tap("Magnet", "OnDown");
 		Play.Tap("Magnet", "OnUp");
 		Assert.False(game.trucks[0].GetComponent<Truck>().isMagnet_);
+		Assert.Equal(1f, game.trucks[0].transform.localScale.y);
 	}
 
 	[Fact]
