@@ -24,26 +24,24 @@ public class Magnet : MonoBehaviour
 
     void OnUp()
     {
-        // An unpaid drop still gives the truck under it its own scale back.
-        if (isCollided_ && !isActive_)
+        if (isCollided_)
         {
             isCollided_ = false;
-            collidedObject_.transform.localScale = collidedScale_;
-        }
-        if (isCollided_ && isActive_)
-        {
-            isCollided_ = false;
-            GetComponent<SpriteRenderer>().enabled = false;
-            // Undo the enlarged highlight before handing the truck over, so the truck keeps its
-            // own scale.
+            // Undo the enlarged highlight on every drop, paid or not, so the truck keeps its own
+            // scale.
             collidedObject_.transform.localScale = collidedScale_;
             
-            //enable magnet on this conveyer
-            Truck t = collidedObject_.GetComponent<Truck>();
-            GamePlayManager.SharedInstance.magnetTruckNumber_ = t.truckNumber_;
-            t.addMagnet(15.0f);
+            // Only a paid magnet is installed and counted.
+            if (isActive_)
+            {
+                GetComponent<SpriteRenderer>().enabled = false;
+                //enable magnet on this conveyer
+                Truck t = collidedObject_.GetComponent<Truck>();
+                GamePlayManager.SharedInstance.magnetTruckNumber_ = t.truckNumber_;
+                t.addMagnet(15.0f);
 
-            GameManager.SharedInstance.levelData.powerUsed("6", 1);
+                GameManager.SharedInstance.levelData.powerUsed("6", 1);
+            }
         }
         // Only the activated copy is destroyed; an unpaid press leaves the slot item in place.
         if (isActive_)
