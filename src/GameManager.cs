@@ -102,8 +102,8 @@ public class GameManager  {
 
 	public void populateUnlockLevels(){
 		unLockLevels=PlayerPrefs.GetInt(unlock_levels + currentStage, 0);
-		// On a fresh install stage 1 has nothing saved. With currentLevel still at its starting
-		// value this call does not match its level checks, so the count stays 0.
+		// On a fresh install stage 1 has nothing saved. The main menu's Start sets currentLevel to
+		// 0 before the stage menu opens, so this call unlocks level 1.
 		if (unLockLevels == 0 && currentStage==1) {
 			UpdateUnlockLevelCount();
 		}
@@ -254,8 +254,12 @@ public class GameManager  {
 		currentLevel++;
 		Debug.Log(currentLevel);
 		// 15 is written out here as a literal, and it matches totoalLevels. Going past level 15
-		// wraps to level 1 of the next stage; nothing here stops currentStage from going beyond
-		// the last stage.
+		// wraps to level 1 of the next stage; the last stage has no next one, so its level 15 is
+		// loaded again.
+		if (currentLevel > 15 && currentStage == totoalStages)
+		{
+			currentLevel=15;
+		}
 		if (currentLevel > 15)
 		{
 			currentLevel=1;
@@ -285,7 +289,8 @@ public class GameManager  {
 
 	public void UpdateUnlockLevelCount() {
 		// This only advances when the player has just cleared the highest unlocked level;
-		// replaying an earlier level changes nothing.
+		// replaying an earlier level, or a stage's last level once the next stage is open, changes
+		// nothing.
 		if(unLockLevels<totoalLevels && currentLevel==unLockLevels)
 		{
 		    ++unLockLevels;
@@ -304,7 +309,7 @@ public class GameManager  {
 			// Resets the best score of the newly opened level to 0 under the per-stage key.
 			UpdateLevelDetail (unLockLevels, 0f);
 		} 
-		else if(unLockLevels==totoalLevels && currentLevel==unLockLevels){ 
+		else if(unLockLevels==totoalLevels && currentLevel==unLockLevels && PlayerPrefs.GetInt(unlock_levels + (currentStage + 1), 0)==0){ 
 			int nextStage = currentStage + 1;
 			unLockLevelsTotal = 1 + (nextStage - 1) * 15;
 			GooglePlayServicesManager.SharedIntance.PostScoreToLeaderBoard(unLockLevelsTotal-1);

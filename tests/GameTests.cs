@@ -256,6 +256,14 @@ public class GameTests {
 		Host.Frame();
 		GamePlayManager.SharedInstance.levelCompleted();
 		Assert.Equal(2, PlayerPrefs.GetInt("unlock_level402"));
+
+		// The last stage's last level has no next one and is played again.
+		Play.Level(5, 15).levelCompleted();
+		Play.Tap("LevelCompleteScript", "NextClick");
+		Host.Frame();
+		Assert.Equal(5, GameManager.SharedInstance.CurrentStage);
+		Assert.Equal(15, GameManager.SharedInstance.CurrentLevel);
+		Assert.Equal("Stage1Scene", Application.loadedLevelName);
 	}
 
 	[Fact]

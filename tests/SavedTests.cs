@@ -55,6 +55,14 @@ public class SavedTests {
 		Host.Frame();
 		Assert.True(Tappable("LevelButtonScript1"));
 		Assert.False(Tappable("LevelButtonScript2"));
+
+		// Stage 2's last level played again keeps stage 3's progress.
+		PlayerPrefs.SetInt("unlock_level403", 4);
+		gm.CurrentStage = 2;
+		gm.populateUnlockLevels();
+		gm.CurrentLevel = 15;
+		gm.UpdateUnlockLevelCount();
+		Assert.Equal(4, PlayerPrefs.GetInt("unlock_level403"));
 	}
 
 	[Fact]
