@@ -142,16 +142,14 @@ public class GamePlayManager : MonoBehaviour {
 		while (!Advertisement.isReady())
 			yield return null;
 		
-		bool completed = PlayUnityVideoAd();
-		if (completed) {
-			addTotalScore(2000);
-		}
+		// The 2000 coins are added by the ad's callback once it has finished.
+		PlayUnityVideoAd();
 		
 	}
 	
 	/// <summary>
 	/// Advertisement.Show reports its result through the callback, so resultBool is read when the
-	/// method returns and may not yet hold the final result.
+	/// method returns and may not yet hold the final result; a finished ad rewards in the callback.
 	/// </summary>
 	static bool PlayUnityVideoAd()
 	{
@@ -163,6 +161,7 @@ public class GamePlayManager : MonoBehaviour {
 					switch (result) {
 					case ShowResult.Finished:
 						resultBool =true;
+						SharedInstance.addTotalScore(2000);
 						break;
 					case ShowResult.Skipped:
 						resultBool =false;

@@ -43,7 +43,7 @@ public class RadioScript : MonoBehaviour {
 	/// </summary>
 	private void RadioButtonClick()
 	{
-		if (PlayerPrefs.GetInt (sound_tutorial, 0) == 0) {
+		if ((null!= soundTutorial) && PlayerPrefs.GetInt (sound_tutorial, 0) == 0) {
 			soundTutorial.SetActive (false);
 			PlayerPrefs.SetInt (sound_tutorial, 1);
 			this.CancelInvoke ("removeTutorial");

@@ -52,6 +52,15 @@ public class SocialManager : MonoBehaviour {
 
 	}
 
+	void OnDestroy () {
+		ProfileEvents.OnSocialActionStarted -= OnSocialActionStarted;
+		ProfileEvents.OnSocialActionCancelled -= OnSocialActionCancelled;
+		ProfileEvents.OnSocialActionFailed -= OnSocialActionFailed;
+		ProfileEvents.OnSocialActionFinished -= OnSocialActionFinished;
+		ProfileEvents.OnLoginFailed -= OnLoginFailed;
+		ProfileEvents.OnLoginFinished -= OnLoginFinished;
+	}
+
     void InitCallback()
 	   {
 		if (FB.IsInitialized) {

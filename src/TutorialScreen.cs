@@ -37,7 +37,7 @@ public class TutorialScreen : MonoBehaviour {
         }
     }
     
-    void onDestroy() {
+    void OnDestroy() {
         PreviousSceneLoader.SharedInstance.setCurrentUI(objective, false);
     }
     

@@ -49,6 +49,8 @@ public class UnityAdsManager : MonoBehaviour {
             ShowOptions show = new ShowOptions();
             show.resultCallback = AdCallbackhandler;
             Advertisement.Show(zone, show);
+        } else {
+            AdCallbackhandler(ShowResult.Failed);
         }
 
     }

@@ -89,6 +89,11 @@ public class MenuTests {
 		Assert.NotNull(Play.Find("animators2"));
 		Assert.True(Music().isPlaying);
 		Assert.Equal(0.7f, Music().volume);
+		// A scene without the hint still toggles the sound.
+		PlayerPrefs.SetInt("sound_tutorial", 0);
+		Play.Get<RadioScript>("RadioScript").soundTutorial = null;
+		Play.Tap("RadioScript", "RadioButtonClick");
+		Assert.Equal(1, PlayerPrefs.GetInt("mute_"));
 	}
 
 	[Fact]
