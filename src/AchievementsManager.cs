@@ -115,7 +115,7 @@ public class AchievementsManager
 		}
 		
 		if(id != string.Empty) {
-			GooglePlayServicesManager.SharedIntance.UnlockAnAchievment(id);
+			GooglePlayServicesManager.SharedInstance.UnlockAnAchievment(id);
 		}
 	}
 }

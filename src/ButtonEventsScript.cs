@@ -155,13 +155,13 @@ public class ButtonEventsScript : MonoBehaviour {
 	
 	void LeaderboardClicked() {
 		SoundManager.SharedInstance.PlayButtonEffect();
-		GooglePlayServicesManager.SharedIntance.ShowLeaderBoard();
+		GooglePlayServicesManager.SharedInstance.ShowLeaderBoard();
 		Debug.Log("LeaderboardClicked");
 	}
 	
 	void AchievementsClicked() {
 		SoundManager.SharedInstance.PlayButtonEffect();
-		GooglePlayServicesManager.SharedIntance.ShowAchievements();
+		GooglePlayServicesManager.SharedInstance.ShowAchievements();
 		Debug.Log("AchievementsClicked");
 	}
 	

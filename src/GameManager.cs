@@ -298,7 +298,7 @@ public class GameManager  {
 			unLockLevelsTotal = unLockLevels + (currentStage - 1) * 15;
 			// The leaderboard receives the number of levels cleared, one less than the unlocked
 			// total.
-			GooglePlayServicesManager.SharedIntance.PostScoreToLeaderBoard(unLockLevelsTotal-1);
+			GooglePlayServicesManager.SharedInstance.PostScoreToLeaderBoard(unLockLevelsTotal-1);
 
 			PlayerPrefs.SetInt(unlock_levels + currentStage, unLockLevels);
 			PlayerPrefs.SetInt(unlock_levels, unLockLevelsTotal);
@@ -312,7 +312,7 @@ public class GameManager  {
 		else if(unLockLevels==totoalLevels && currentLevel==unLockLevels && PlayerPrefs.GetInt(unlock_levels + (currentStage + 1), 0)==0){ 
 			int nextStage = currentStage + 1;
 			unLockLevelsTotal = 1 + (nextStage - 1) * 15;
-			GooglePlayServicesManager.SharedIntance.PostScoreToLeaderBoard(unLockLevelsTotal-1);
+			GooglePlayServicesManager.SharedInstance.PostScoreToLeaderBoard(unLockLevelsTotal-1);
 
 			PlayerPrefs.SetInt(unlock_levels + nextStage, 1);
 			// This reads the property, which returns the field just assigned on the line above.

@@ -21,7 +21,7 @@ public class GooglePlayServicesManager : MonoBehaviour {
 
 	}
 
-	public static GooglePlayServicesManager SharedIntance {
+	public static GooglePlayServicesManager SharedInstance {
 		get {
 			return googlePlayServicesManager;
 		}
@@ -115,14 +115,14 @@ public class GooglePlayServicesManager : MonoBehaviour {
 	{
 		if(IsSignedIn() == true)
 		{
-			SLeaderBoard();
+			ShowLeaderBoardUI();
 		}
 		else
 		{
 			Social.localUser.Authenticate((bool success) => {
 				if(success)
 				{
-					SLeaderBoard();
+					ShowLeaderBoardUI();
 				}
 				else
 				{
@@ -131,7 +131,7 @@ public class GooglePlayServicesManager : MonoBehaviour {
 		}
 	}
 	
-	void SLeaderBoard()
+	void ShowLeaderBoardUI()
 	{
 		#if UNITY_ANDROID
 

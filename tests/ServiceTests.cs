@@ -146,7 +146,7 @@ public class ServiceTests {
 	[Fact]
 	public void GooglePlaySignInAndProgress() {
 		Play.Start();
-		GooglePlayServicesManager gps = GooglePlayServicesManager.SharedIntance;
+		GooglePlayServicesManager gps = GooglePlayServicesManager.SharedInstance;
 		Assert.False(gps.IsSignedIn());
 		gps.SignIn();
 		Assert.True(gps.IsSignedIn());
