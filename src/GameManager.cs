@@ -10,20 +10,20 @@ public class GameManager  {
 		populateUpgradeCost();
 		currentStage=1;
 		currentLevel=1;
-		totoalLevels=15;
-		totoalStages=5;
+		totalLevels=15;
+		totalStages=5;
 		truckLevel=1;
 		isBallMoving=false;
 		isGamePaused=false;
 		unlockStages=5;
 		showTutorial=PlayerPrefs.GetInt (show_tutorial, 1);
 		TextAsset jsonObject=Resources.Load ("LevelJson/LevelJson") as TextAsset;
-		jsonvale=JsonMapper.ToObject (jsonObject.text);
+		levelsJson=JsonMapper.ToObject (jsonObject.text);
 	}
 
 	#region LevelJsonKeys
 	public LevelData levelData;
-	private JsonData jsonvale;
+	private JsonData levelsJson;
 	
 	private int unLockLevels;
 	private int unLockLevelsTotal;
@@ -107,9 +107,9 @@ public class GameManager  {
 		if (unLockLevels == 0 && currentStage==1) {
 			UpdateUnlockLevelCount();
 		}
-		// Levels are counted across stages at 15 per stage. Stage 3 with 4 levels unlocked gives 4
-		// + 2*15 = 34.
-		unLockLevelsTotal = unLockLevels + (currentStage - 1) * 15;
+		// Levels are counted across stages at totalLevels, 15, per stage. Stage 3 with 4 levels
+		// unlocked gives 4 + 2*15 = 34.
+		unLockLevelsTotal = unLockLevels + (currentStage - 1) * totalLevels;
 	}
 	
 
@@ -211,8 +211,8 @@ public class GameManager  {
 		}
 	} 
 
-	private int totoalLevels;
-	private int totoalStages;
+	private int totalLevels;
+	private int totalStages;
 
 	private int showTutorial;
 	public int ShowTutorial {
@@ -226,12 +226,12 @@ public class GameManager  {
 	}
 	public int TotalLevels{
 		get{
-			return this.totoalLevels;
+			return this.totalLevels;
 		}
 	} 
 	public int TotalStages{
 		get{
-			return this.totoalStages;
+			return this.totalStages;
 		}
 	}
 
@@ -244,7 +244,7 @@ public class GameManager  {
 		// that work.
 		SoundManager.SharedInstance.showLoadingPopup();
 		currentLevel = levelNo;
-		populteLevelData();
+		populateLevelData();
 		Application.LoadLevel ("Stage1Scene");
 		PreviousSceneLoader.SharedInstance.AddCurrentSceneToLoadedScenes();
 }		
@@ -253,14 +253,13 @@ public class GameManager  {
 		Debug.Log(currentLevel);
 		currentLevel++;
 		Debug.Log(currentLevel);
-		// 15 is written out here as a literal, and it matches totoalLevels. Going past level 15
-		// wraps to level 1 of the next stage; the last stage has no next one, so its level 15 is
-		// loaded again.
-		if (currentLevel > 15 && currentStage == totoalStages)
+		// Going past the stage's last level wraps to level 1 of the next stage; the last stage has
+		// no next one, so its last level is loaded again.
+		if (currentLevel > totalLevels && currentStage == totalStages)
 		{
-			currentLevel=15;
+			currentLevel=totalLevels;
 		}
-		if (currentLevel > 15)
+		if (currentLevel > totalLevels)
 		{
 			currentLevel=1;
 			currentStage++;
@@ -291,11 +290,11 @@ public class GameManager  {
 		// This only advances when the player has just cleared the highest unlocked level;
 		// replaying an earlier level, or a stage's last level once the next stage is open, changes
 		// nothing.
-		if(unLockLevels<totoalLevels && currentLevel==unLockLevels)
+		if(unLockLevels<totalLevels && currentLevel==unLockLevels)
 		{
 		    ++unLockLevels;
 		
-			unLockLevelsTotal = unLockLevels + (currentStage - 1) * 15;
+			unLockLevelsTotal = unLockLevels + (currentStage - 1) * totalLevels;
 			// The leaderboard receives the number of levels cleared, one less than the unlocked
 			// total.
 			GooglePlayServicesManager.SharedInstance.PostScoreToLeaderBoard(unLockLevelsTotal-1);
@@ -303,42 +302,36 @@ public class GameManager  {
 			PlayerPrefs.SetInt(unlock_levels + currentStage, unLockLevels);
 			PlayerPrefs.SetInt(unlock_levels, unLockLevelsTotal);
 
-			LevelDetailModel model = new LevelDetailModel ();
-			model.LevelNo = unLockLevels;
-			model.Points = 0f;
 			// Resets the best score of the newly opened level to 0 under the per-stage key.
 			UpdateLevelDetail (unLockLevels, 0f);
 		} 
-		else if(unLockLevels==totoalLevels && currentLevel==unLockLevels && PlayerPrefs.GetInt(unlock_levels + (currentStage + 1), 0)==0){ 
+		else if(unLockLevels==totalLevels && currentLevel==unLockLevels && PlayerPrefs.GetInt(unlock_levels + (currentStage + 1), 0)==0){ 
 			int nextStage = currentStage + 1;
-			unLockLevelsTotal = 1 + (nextStage - 1) * 15;
+			unLockLevelsTotal = 1 + (nextStage - 1) * totalLevels;
 			GooglePlayServicesManager.SharedInstance.PostScoreToLeaderBoard(unLockLevelsTotal-1);
 
 			PlayerPrefs.SetInt(unlock_levels + nextStage, 1);
-			// This reads the property, which returns the field just assigned on the line above.
+			// The property returns unLockLevelsTotal, set for the next stage above.
 			PlayerPrefs.SetInt(unlock_levels, UnLockLevelsTotal);
 			 }
 	}
 
 	public void UpdateUnlockStageCount() {
-		if (unlockStages < totoalStages && currentStage == unlockStages) {
+		if (unlockStages < totalStages && currentStage == unlockStages) {
 			++unlockStages;
 			PlayerPrefs.SetInt(unlock_stages, unlockStages);
-			StageDetailModel model = new StageDetailModel ();
-			model.StageNo = unlockStages;
-			model.Points = 0f;
 			UpdateStageDetail (unlockStages, 0f);
 		}
 	}
 
-	public void UpdateLevelDetail(int levelNO, float points) {
+	public void UpdateLevelDetail(int levelNo, float points) {
 		// The key joins stage and level with no separator, so stage 1 level 11 and stage 11 level
 		// 1 both give the same key.
-		PlayerPrefs.SetFloat (level_detail+ currentStage+ levelNO, points);
+		PlayerPrefs.SetFloat (level_detail+ currentStage+ levelNo, points);
 	}
 	
-	public void UpdateStageDetail(int stageNO, float points) {
-		PlayerPrefs.SetFloat (stage_detail + stageNO, points);
+	public void UpdateStageDetail(int stageNo, float points) {
+		PlayerPrefs.SetFloat (stage_detail + stageNo, points);
 	}
 
 	public void UpdateLevelDetail(float points) {
@@ -366,32 +359,30 @@ public class GameManager  {
 	}
 
 	public void UpdateLevelDetail(LevelDetailModel model) {
-		string key = (level_detail + currentStage + model.LevelNo).ToString();
+		string key = level_detail + currentStage + model.LevelNo;
 		PrefsManager.Save<LevelDetailModel>(key, model);
 	}
 	
 	public void UpdateStageDetail(StageDetailModel model) {
-		string key = (stage_detail + model.StageNo).ToString();
+		string key = stage_detail + model.StageNo;
 		PrefsManager.Save<StageDetailModel>(key, model);
 	}
 	
 	public LevelDetailModel GetLevelDetail(int levelNo) {
-		string key = (level_detail+ currentStage+ levelNo).ToString();
-		LevelDetailModel levelDetail = PrefsManager.Load<LevelDetailModel>(key);
-		return levelDetail;
+		string key = level_detail+ currentStage+ levelNo;
+		return PrefsManager.Load<LevelDetailModel>(key);
 	}
 	
 	public StageDetailModel GetStageDetail(int stageNo) {
-		string key = (stage_detail + stageNo).ToString();
-		StageDetailModel stageDetail = PrefsManager.Load<StageDetailModel>(key);
-		return stageDetail;
+		string key = stage_detail + stageNo;
+		return PrefsManager.Load<StageDetailModel>(key);
 	}
 
-	public void populteLevelData()
+	public void populateLevelData()
 	{
 		// The level JSON is keyed first by stage number as text, then by level number as text. A
 		// missing pair makes this lookup fail.
-		string json = jsonvale [string.Empty + currentStage] [string.Empty + currentLevel].ToJson ();
+		string json = levelsJson [string.Empty + currentStage] [string.Empty + currentLevel].ToJson ();
 		Debug.Log (json);
 		levelData=JsonMapper.ToObject<LevelData>(json);
 		levelData.populateTargets();
