@@ -7,19 +7,19 @@ using UnityEngine;
 public class AchievementsManager
 {
 	private const string tar_box_count = "tar_box_count";
-	private const string chec_box_count = "chec_box_count";
+	private const string chemical_box_count = "chec_box_count";
 	private const string black_box_count = "black_box_count";
-	private const string mystry_box_count = "mystry_box_count";
+	private const string mystery_box_count = "mystry_box_count";
 	private const string wooden_box_count = "wooden_box_count";
 
 	private int tarBoxCount;
-	private int checBoxCount;
+	private int chemicalBoxCount;
 	private int blackBoxCount;
-	private int mystryBoxCount;
+	private int mysteryBoxCount;
 	private int woodenBoxCount;
 	
 	/// <summary>
-	/// Rows are box types (0 black, 1 chec, 2 mystry, 3 tar, 4 wooden, as passed by the Inc
+	/// Rows are box types (0 black, 1 chemical, 2 mystery, 3 tar, 4 wooden, as passed by the Inc
 	/// methods); columns are tiers for 10, 50 and 100 boxes.
 	/// </summary>
 	string[,] achievementIds = new string[5,3];
@@ -27,9 +27,9 @@ public class AchievementsManager
 	private AchievementsManager () {
 		populateAchievementIds();
 		tarBoxCount = PlayerPrefs.GetInt(tar_box_count, 0);
-		checBoxCount = PlayerPrefs.GetInt(chec_box_count, 0);
+		chemicalBoxCount = PlayerPrefs.GetInt(chemical_box_count, 0);
 		blackBoxCount = PlayerPrefs.GetInt(black_box_count, 0);
-		mystryBoxCount = PlayerPrefs.GetInt(mystry_box_count, 0);
+		mysteryBoxCount = PlayerPrefs.GetInt(mystery_box_count, 0);
 		woodenBoxCount = PlayerPrefs.GetInt(wooden_box_count, 0);
 	}
 	/// <summary>
@@ -73,34 +73,34 @@ public class AchievementsManager
 	public void IncTarBoxCount() {
 		tarBoxCount += 1;
 		PlayerPrefs.SetInt(tar_box_count, tarBoxCount);
-		checkUnlockAchivement(3, tarBoxCount); 
+		checkUnlockAchievement(3, tarBoxCount); 
 	}
-	public void IncChecBoxCount() {
-		checBoxCount += 1;
-		PlayerPrefs.SetInt(chec_box_count, checBoxCount); 
-		checkUnlockAchivement(1, checBoxCount);
+	public void IncChemicalBoxCount() {
+		chemicalBoxCount += 1;
+		PlayerPrefs.SetInt(chemical_box_count, chemicalBoxCount); 
+		checkUnlockAchievement(1, chemicalBoxCount);
 	}
 	public void IncBlackBoxCount() {
 		blackBoxCount += 1;
 		PlayerPrefs.SetInt(black_box_count, blackBoxCount); 
-		checkUnlockAchivement(0, blackBoxCount);
+		checkUnlockAchievement(0, blackBoxCount);
 	}
-	public void IncMystryBoxCount() {
-		mystryBoxCount += 1;
-		PlayerPrefs.SetInt(mystry_box_count, mystryBoxCount); 
-		checkUnlockAchivement(2, mystryBoxCount); 
+	public void IncMysteryBoxCount() {
+		mysteryBoxCount += 1;
+		PlayerPrefs.SetInt(mystery_box_count, mysteryBoxCount); 
+		checkUnlockAchievement(2, mysteryBoxCount); 
 	}
 	public void IncWoodenBoxCount() {
 		woodenBoxCount += 1;
 		PlayerPrefs.SetInt(wooden_box_count, woodenBoxCount); 
-		checkUnlockAchivement(4, woodenBoxCount);
+		checkUnlockAchievement(4, woodenBoxCount);
 	}
 
 	/// <summary>
 	/// Re-requests the current tier's unlock on every box at or past 10, e.g. count 57 sends tier 1
 	/// each time; below 10 nothing is sent.
 	/// </summary>
-	void checkUnlockAchivement(int type, int boxCount) {
+	void checkUnlockAchievement(int type, int boxCount) {
 		string id = string.Empty;
 		if(boxCount >= 10 && boxCount < 50) {
 			id = achievementIds[type, 0];

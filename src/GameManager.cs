@@ -427,10 +427,10 @@ public class GameManager  {
 				AchievementsManager.SharedInstance.IncBlackBoxCount();
 				break;
 			case BoxType.Chemical:
-				AchievementsManager.SharedInstance.IncChecBoxCount();
+				AchievementsManager.SharedInstance.IncChemicalBoxCount();
 				break;
 			case BoxType.Mystery:
-				AchievementsManager.SharedInstance.IncMystryBoxCount();
+				AchievementsManager.SharedInstance.IncMysteryBoxCount();
 				break;
 			case BoxType.TarBox:
 				AchievementsManager.SharedInstance.IncTarBoxCount();
