@@ -31,7 +31,7 @@ public class GamePlayManager : MonoBehaviour {
 	public float smoothing = .2f;
 	public int magnetTruckNumber_ = -1;
 	public int moneyPlant = 1;
-	float trademillSpeed = 0.75f;
+	float treadmillSpeed = 0.75f;
 	void Awake() {
 		totalScore_ = PlayerPrefs.GetInt("totalScore",0);
 		totalScoreLabel_.text = totalScore_.ToString();
@@ -49,10 +49,10 @@ public class GamePlayManager : MonoBehaviour {
 	void Start () {
 		SoundManager.SharedInstance.hideLoadingPopup();
 		ChartBoostManager.SharedInstance.CacheInterstitial ();
-		anim.speed = trademillSpeed;
+		anim.speed = treadmillSpeed;
 		// Gravity starts at zero so boxes stay put until play resumes; other code later restores
 		// GameConstants.gameGravity.
-		Physics.gravity = new Vector3(0,0,0);
+		Physics.gravity = Vector3.zero;
 		GameManager.SharedInstance.TruckLevel =  1;
 		int updateLevel = GameManager.SharedInstance.TruckLevel;
 		boxScore = GameManager.SharedInstance.getBoxScore(); 
@@ -109,10 +109,10 @@ public class GamePlayManager : MonoBehaviour {
 		UnityAdsManager.SharedInstance.ShowAd(zone, rewardKey, AdCallbackhandler);
 	}
 	
-	void AdCallbackhandler(ShowResult result1,string rewardKey)
+	void AdCallbackhandler(ShowResult result,string rewardKey)
 	{
 		Debug.Log("Callback ShowResult result : "+rewardKey);
-		switch (result1)
+		switch (result)
 		{
 		case ShowResult.Finished:
 			Debug.Log ("Ad Finished. Rewarding player...");
@@ -297,7 +297,7 @@ public class GamePlayManager : MonoBehaviour {
 	void ShowStore()
 	{
 		notEnoughPopUp.SetActive(false);
-		GameObject notEnoughPopup = Instantiate(Resources.Load("StoreUI")) as GameObject;
+		Instantiate(Resources.Load("StoreUI"));
 	}
 	
 	public bool subPowerUpCost(int powerUpCost)
@@ -314,7 +314,7 @@ public class GamePlayManager : MonoBehaviour {
 	public void showNotEnough()
 	{
 		notEnoughPopUp.SetActive(true);
-		Physics.gravity = new Vector3(0,0,0);
+		Physics.gravity = Vector3.zero;
 		// A timeScale of 0 pauses the game while the popup is open; HideNotEnoughPopup sets it
 		// back to 1.
 		Time.timeScale = 0;
@@ -371,12 +371,12 @@ public class GamePlayManager : MonoBehaviour {
 		// Random.Range with ints excludes the upper bound, so the values run from 0 to
 		// boxTypeCount-1. While the robot is active, only types 0 to 5 can appear.
 		BoxType type = (BoxType)Random.Range(0,boxTypeCount);
-		int _stageNo = GameManager.SharedInstance.CurrentStage;
+		int stageNo = GameManager.SharedInstance.CurrentStage;
 		if(type == BoxType.Fragile)
 		{
 			// Fragile boxes appear only in stage 4; in other stages a new roll is made from types
 			// 0 to 5.
-			if(_stageNo!=4)
+			if(stageNo!=4)
 			{
 				type = (BoxType)Random.Range(0,6);
 			}
@@ -384,8 +384,7 @@ public class GamePlayManager : MonoBehaviour {
 		GameObject go;
 		if(type == BoxType.Black)
 		{
-			GameObject goNew = boxesPrefabs[0];
-			go = Instantiate(goNew) as GameObject;
+			go = Instantiate(boxesPrefabs[0]) as GameObject;
 			go.GetComponent<SpriteRenderer>().enabled = false;
 			Sprite sprite = boxSprites[(int)type];
 			go.GetComponent<SpriteRenderer>().sprite = sprite;
@@ -395,37 +394,32 @@ public class GamePlayManager : MonoBehaviour {
 			Debug.Log((int)type - 5);
 			// Special types from 6 upward map to prefab indices (type-5), so type 6 uses
 			// boxesPrefabs[1].
-			GameObject goNew = boxesPrefabs[(int)type - 5];
-			go = Instantiate(goNew) as GameObject;
+			go = Instantiate(boxesPrefabs[(int)type - 5]) as GameObject;
 			if(type == BoxType.Timer || type == BoxType.Bomb || type == BoxType.Fragile || type ==BoxType.Damaged)
 			{
 				int r = Random.Range(0,6);
-				BoxType subType = type;
 				go.GetComponent<boxMovement>().spriteNumber = (BoxType)r;
-				go.GetComponent<boxMovement>().subSpriteNumber_ = subType;
+				go.GetComponent<boxMovement>().subSpriteNumber_ = type;
 				// Special boxes carry a random colour between 0 and 5 as their spriteNumber and
 				// keep their special kind in subSpriteNumber_. The returned type is that colour.
 				type = (BoxType)r;
-				Sprite sprite = boxSprites[r];
-				
 				// Sprite files are numbered from 1 while types start at 0, so type 0 loads "Box1".
 				int boxNum = r+1;
 				if(go.GetComponent<boxMovement>().subSpriteNumber_ == BoxType.Fragile)
 				{
-					go.GetComponent<SpriteRenderer>().sprite = Resources.Load ("CargoShalgo/Stages/"+_stageNo+"/Boxes/Box_"+boxNum, typeof(Sprite)) as Sprite;
+					go.GetComponent<SpriteRenderer>().sprite = Resources.Load ("CargoShalgo/Stages/"+stageNo+"/Boxes/Box_"+boxNum, typeof(Sprite)) as Sprite;
 				}
 				else
 				{
-					go.GetComponent<SpriteRenderer>().sprite = Resources.Load ("CargoShalgo/Stages/"+_stageNo+"/Boxes/Box"+boxNum, typeof(Sprite)) as Sprite;
+					go.GetComponent<SpriteRenderer>().sprite = Resources.Load ("CargoShalgo/Stages/"+stageNo+"/Boxes/Box"+boxNum, typeof(Sprite)) as Sprite;
 				}
 			}
 		}
 		else{
-			GameObject goNew = boxesPrefabs[0];
-			go = Instantiate(goNew) as GameObject;
+			go = Instantiate(boxesPrefabs[0]) as GameObject;
 			go.GetComponent<SpriteRenderer>().enabled = false;
 			int normalBox = (int)type + 1;
-			go.GetComponent<SpriteRenderer>().sprite = Resources.Load ("CargoShalgo/Stages/"+_stageNo+"/Boxes/Box"+normalBox, typeof(Sprite)) as Sprite;
+			go.GetComponent<SpriteRenderer>().sprite = Resources.Load ("CargoShalgo/Stages/"+stageNo+"/Boxes/Box"+normalBox, typeof(Sprite)) as Sprite;
 			
 		}
 		
@@ -472,7 +466,7 @@ public class GamePlayManager : MonoBehaviour {
 	{
 		isRobotActive = false;
 		robotNode.SetActive(false);
-		anim.speed = trademillSpeed;
+		anim.speed = treadmillSpeed;
 		Physics.gravity = new Vector3(0,GameConstants.gameGravity,0);
 	}
 	
@@ -576,7 +570,7 @@ public class GamePlayManager : MonoBehaviour {
 		if(truck)
 		{
 			GameObject coins = Instantiate(floatCoinPreb) as GameObject;
-			FloatingCoinScripts scrpt = coins.GetComponent<FloatingCoinScripts>();
+			FloatingCoinScripts coinScript = coins.GetComponent<FloatingCoinScripts>();
 			Vector3 pos = truck.transform.position;
 			int x = 2;
 			// The floating coin text goes at x=2 for trucks right of centre and at x=-3 for trucks
@@ -586,7 +580,7 @@ public class GamePlayManager : MonoBehaviour {
 				x = -3;
 			}
 			Vector3 coinPos = new Vector3(x,pos.y,pos.z);
-			scrpt.UpdateTextAndPos(finalScore.ToString(),coinPos);
+			coinScript.UpdateTextAndPos(finalScore.ToString(),coinPos);
 		}
 	}
 	
@@ -605,9 +599,9 @@ public class GamePlayManager : MonoBehaviour {
 				GameConstants.gameGravity -= 0.03f;
 				Physics.gravity = new Vector3 (0, GameConstants.gameGravity, 0);
 			}
-			if (trademillSpeed <= 1f) {
-				trademillSpeed += 0.02f;
-				anim.speed = trademillSpeed;
+			if (treadmillSpeed <= 1f) {
+				treadmillSpeed += 0.02f;
+				anim.speed = treadmillSpeed;
 			}
 		}
 	}
@@ -615,7 +609,7 @@ public class GamePlayManager : MonoBehaviour {
 	public void levelCompleted()
 	{
 		CancelInvoke("TimeLeft");
-		Invoke ("showCharboostAds", 2f);
+		Invoke ("showChartboostAds", 2f);
 		addTotalScore (score_);
 		levelCompletePopUp.SetActive (true);
 		GameManager.SharedInstance.UpdateUnlockLevelCount();
@@ -623,7 +617,7 @@ public class GamePlayManager : MonoBehaviour {
 		GameManager.SharedInstance.UpdateLevelDetail(lives_ / 2);
 	}
 	
-	void showCharboostAds(){
+	void showChartboostAds(){
 		ChartBoostManager.SharedInstance.ShowInterstitial ();
 	}
 	
@@ -656,11 +650,10 @@ public class GamePlayManager : MonoBehaviour {
 	public BoxType addBoxForObj(GameObject obj)
 	{
 		int r = Random.Range(0,6);
-		Sprite sprite = boxSprites[r];
 		int boxNum = r+1;
-		int _stageNo = GameManager.SharedInstance.CurrentStage;
+		int stageNo = GameManager.SharedInstance.CurrentStage;
 		
-		obj.GetComponent<boxMovement>().childBox_.GetComponent<SpriteRenderer>().sprite = Resources.Load ("CargoShalgo/Stages/"+_stageNo+"/Boxes/Box"+boxNum, typeof(Sprite)) as Sprite;
+		obj.GetComponent<boxMovement>().childBox_.GetComponent<SpriteRenderer>().sprite = Resources.Load ("CargoShalgo/Stages/"+stageNo+"/Boxes/Box"+boxNum, typeof(Sprite)) as Sprite;
 
 		return (BoxType)r;
 	}
