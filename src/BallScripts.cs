@@ -68,7 +68,7 @@ public class BallScripts : MonoBehaviour {
 				this.GetComponent<Rigidbody2D>().gravityScale = 0;
 				this.GetComponent<Rigidbody2D>().isKinematic = true;
 				this.GetComponent<Rigidbody2D>().angularVelocity = 0;
-				this.GetComponent<Rigidbody2D>().velocity = new Vector2(0,0);
+				this.GetComponent<Rigidbody2D>().velocity = Vector2.zero;
 				transform.position = initPos;
 				GameManager.SharedInstance.IsBallMoving = false;
 				

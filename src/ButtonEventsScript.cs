@@ -130,7 +130,7 @@ public class ButtonEventsScript : MonoBehaviour {
 	/// GameConstants.gameGravity.
 	/// </summary>
 	void PauseGame() {
-		Physics.gravity = new Vector3(0, 0, 0);
+		Physics.gravity = Vector3.zero;
 		Time.timeScale = 0;
 	}
 	

@@ -17,7 +17,7 @@ public class PausedSetting : MonoBehaviour
     void pausedClicked()
     {
         // Gravity is cut at once; time keeps running until the pause animation finishes.
-        Physics.gravity = new Vector3(0.0f,0.0f,0.0f);
+        Physics.gravity = Vector3.zero;
         int stateNumber = menuAnimator.GetInteger("stateNumber");
         // State 1 means paused, so the same button also resumes.
         if (stateNumber == 1)

@@ -12,7 +12,7 @@ public class PopUPAnim : MonoBehaviour
         // The component is disabled so Update never runs; PopIn and UpdateStarsSprite still work
         // when called.
         this.enabled = false;
-        animator = GetComponent<Animator>() as Animator;
+        animator = GetComponent<Animator>();
 	}
 
 

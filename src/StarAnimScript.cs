@@ -16,7 +16,7 @@ public class StarAnimScript : MonoBehaviour {
 		this.state = state;
 		// state is both the delay in seconds and the animator value. For example, state 2 appears
 		// at 2 s and plays its sound at 2.75 s.
-		Invoke ("AppearStar", (float)state);
+		Invoke ("AppearStar", state);
 	}
 
 	private void AppearStar()

@@ -103,8 +103,8 @@ public class Truck : MonoBehaviour {
         isLeaving_ = true;
         state_ = TruckState.Leaving;
         float delta = 5f;
-        // Enum value 0 is taken as Left, so the truck moves 5 units in the negative X direction.
-        if (((int)(this.direction_)) == 0) {
+        // A truck on the left moves 5 units in the negative X direction.
+        if (direction_ == Direction.Left) {
             delta = -5f;
         }
         
@@ -135,7 +135,7 @@ public class Truck : MonoBehaviour {
         state_ = TruckState.Coming;
         transform.localScale = initialScale_;
         float delta = 5f;
-        if (((int)(this.direction_)) == 0) {
+        if (direction_ == Direction.Left) {
             delta = -5f;
         }
         // Starts off screen on its own side, 5 units from the rest position.
