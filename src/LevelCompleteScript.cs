@@ -13,7 +13,7 @@ public class LevelCompleteScript : MonoBehaviour {
 	void Start () {
 		// The result screen resets time and gravity, which the popups may have paused.
 		Time.timeScale = 1;
-		Physics.gravity = new Vector3(0,0,0);
+		Physics.gravity = Vector3.zero;
 		PopulateObjectives();
 		PopulateTexts();
 	}
@@ -32,26 +32,25 @@ public class LevelCompleteScript : MonoBehaviour {
 		int noOfPoints = Mathf.CeilToInt(GamePlayManager.SharedInstance.Lives/2);
 		for(int i=0;i<noOfPoints;i++)
 		{
-			StarAnimScript obj = starPrefb[i].GetComponent<StarAnimScript>();
-			obj.PlayAnimation(i+1);
+			StarAnimScript star = starPrefb[i].GetComponent<StarAnimScript>();
+			star.PlayAnimation(i+1);
 		}
-		LevelData obj1 = GameManager.SharedInstance.levelData;
-		JsonData boxesCount = obj1.boxes_obj;
+		LevelData levelData = GameManager.SharedInstance.levelData;
+		JsonData boxesCount = levelData.boxes_obj;
 		// The box objectives are a JSON object whose keys are box numbers. Key "0" is skipped, but
 		// its slot in boxes[] stays aligned with the position of the key.
-		System.Collections.IDictionary  castedDict = (System.Collections.IDictionary)(boxesCount);
-        System.Collections.IList dictKeys = (System.Collections.IList)castedDict.Keys;
-        int this_key_count = ((System.Collections.ICollection)castedDict.Keys).Count;
-        Debug.Log(this_key_count);
-        for (int key_index = 0; key_index < this_key_count; key_index += 1)
+		System.Collections.IDictionary  dictionary = boxesCount;
+        System.Collections.IList dictKeys = (System.Collections.IList)dictionary.Keys;
+        int keyCount = dictionary.Keys.Count;
+        Debug.Log(keyCount);
+        for (int keyIndex = 0; keyIndex < keyCount; keyIndex += 1)
         {
-        	string key_name = dictKeys[key_index].ToString ();
-			int value = (int)boxesCount [key_name];
-        	int number = int.Parse(key_name);
+        	string keyName = dictKeys[keyIndex].ToString ();
+        	int number = int.Parse(keyName);
     		if(number !=0)
     		{
-				Sprite boxSprite = Resources.Load ("CargoShalgo/ObjBoxes/"+key_name, typeof(Sprite)) as Sprite;
-				boxes[key_index].UpdateBox(boxSprite,obj1.GetBoxCount(key_name));
+				Sprite boxSprite = Resources.Load ("CargoShalgo/ObjBoxes/"+keyName, typeof(Sprite)) as Sprite;
+				boxes[keyIndex].UpdateBox(boxSprite,levelData.GetBoxCount(keyName));
 			}
         }
         

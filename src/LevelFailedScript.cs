@@ -45,13 +45,10 @@ public class LevelFailedScript : MonoBehaviour {
 		for (int i=0; i<totalBoxes; i++) {
 			
 			string jsonKey = keyCollection[i].ToString ();
-			int count = (int)boxes_obj [jsonKey];
 			int boxKey = int.Parse (jsonKey);
 			
 			if(boxKey != 0)
 			{
-				BoxType boxType = (BoxType)(boxKey-1);
-				
 				Sprite sprite =  Resources.Load ("CargoShalgo/ObjBoxes/" + jsonKey, typeof(Sprite)) as Sprite;
 				boxes[i].UpdateBox(sprite, levelData.GetBoxCount(jsonKey));
 			}

@@ -29,17 +29,17 @@ public class ObjectiveScript : MonoBehaviour
 		LevelData levelData = GameManager.SharedInstance.levelData;
 		JsonData objects = levelData.boxes_obj;
 		
-		IDictionary dictionaryObj = (IDictionary)objects;
+		IDictionary dictionaryObj = objects;
 		
 		// LitJson object keys come back in insertion order, so index i matches boxes[i].
-		IList keys_1 = (IList) dictionaryObj.Keys;
+		IList keys = (IList) dictionaryObj.Keys;
 		
-		int nKeys = keys_1.Count;
+		int nKeys = keys.Count;
 		
 		Debug.Log (nKeys);
 		
 		for (int i = 0; i < nKeys; i++) {
-			string key = keys_1 [i].ToString ();
+			string key = keys [i].ToString ();
 			int num = (int)objects [key];
 			int nType = int.Parse(key);
 			
@@ -48,7 +48,6 @@ public class ObjectiveScript : MonoBehaviour
 			//dont need to display ShoeBoxes
 			if (nType != 0) 
             {
-				BoxType type_ = (BoxType) (nType - 1);
 				Sprite sprite = Resources.Load("CargoShalgo/ObjBoxes/"+key, typeof(Sprite)) as Sprite;
 				boxes[i].UpdateBox(sprite, num);
 			}
