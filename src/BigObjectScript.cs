@@ -34,10 +34,10 @@ public class BigObjectScript : MonoBehaviour {
 	void OnUp() {
 		this.GetComponent<Rigidbody2D>().isKinematic = true;
 		shapeController.ResetAllShapes();	
-		CheckforUnderGround();
+		CheckForUnderGround();
 	}
 	
-	void CheckforUnderGround() {
+	void CheckForUnderGround() {
 		Vector3 pos = parentObject.transform.position;
 		
 		// Clamps the shape back up so it cannot be dropped below lowerLimit.
@@ -50,7 +50,7 @@ public class BigObjectScript : MonoBehaviour {
 		glow.SetActive(true);
 	}
 	 
-	public void MakeDime() {
+	public void MakeDim() {
 		glow.SetActive(false);
 	}
 	

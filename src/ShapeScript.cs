@@ -4,14 +4,14 @@ public class ShapeScript : MonoBehaviour {
 
 	public GameObject bigObject;
 	public ShapesController shapeController;
-	private float uperLimit;
+	private float upperLimit;
 	private Vector3 prevPos;
 	
 	// Use this for initialization
 	void Start () {
 		// World Y that a drop must exceed to place the shape. Drops at or below it snap back to
 		// the start position.
-		uperLimit = -2.1f;
+		upperLimit = -2.1f;
 		prevPos = transform.position;
 	}
 	
@@ -30,13 +30,13 @@ public class ShapeScript : MonoBehaviour {
 
 	private void OnUp()
 	{
-		AddshapeToScene ();
+		AddShapeToScene ();
 	}
 
-	private void AddshapeToScene()
+	private void AddShapeToScene()
 	{
 		float newY = transform.position.y;
-		if (newY > uperLimit) {
+		if (newY > upperLimit) {
 			bigObject.transform.position = transform.position;
 			bigObject.SetActive(true);
 			// The previous selection is dimmed before it is replaced, since MakeCurrentShapeDim

@@ -7,7 +7,7 @@ public class ShapesController : MonoBehaviour {
 	/// <summary>
 	/// 1 turns clockwise (negative Z) and -1 counterclockwise while a rotate button is held.
 	/// </summary>
-	private int dirction;
+	private int direction;
 
 	private Transform currentShape;
 
@@ -15,7 +15,7 @@ public class ShapesController : MonoBehaviour {
 	private bool shouldRotateShape;
 	// Use this for initialization
 	void Start () {
-		dirction = 1;
+		direction = 1;
 		currentShape = null;
 		shouldRotateShape = false;
 	}
@@ -77,7 +77,7 @@ public class ShapesController : MonoBehaviour {
 	public void MakeCurrentShapeDim()
 	{
 		if (currentShape) {
-			currentShape.GetComponentInChildren<BigObjectScript> ().MakeDime ();
+			currentShape.GetComponentInChildren<BigObjectScript> ().MakeDim ();
 		}
 	}
 
@@ -85,7 +85,7 @@ public class ShapesController : MonoBehaviour {
 	{
 		if (currentShape && shouldRotateShape) {
 			// Degrees for this frame. For example, speed 90 at 60 fps turns 1.5 degrees per frame.
-			float dispRot = rotationSpeed * Time.deltaTime * dirction;
+			float dispRot = rotationSpeed * Time.deltaTime * direction;
 			currentShape.Rotate (new Vector3 (0, 0, -1) * dispRot);
 		}
 	}
@@ -98,13 +98,13 @@ public class ShapesController : MonoBehaviour {
 
 	private void StartRotationRight()
 	{
-		dirction = 1;
+		direction = 1;
 		shouldRotateShape = true;
 	}
 
 	private void StartRotationLeft()
 	{
-		dirction = -1;
+		direction = -1;
 		shouldRotateShape = true;
 	}
 
