@@ -50,7 +50,7 @@ public class Bubble : MonoBehaviour {
 	}
 	
 	
-	// When bubble go upuper triger
+	// When the bubble reaches the upper trigger
 	
 	//collider trigger
 	void OnTriggerEnter(Collider col){
@@ -60,13 +60,13 @@ public class Bubble : MonoBehaviour {
 		if(isActive_ && !isCollided_)
 		{
 			if(col.gameObject.tag == "Flyable"){
-				boxMovement bM = col.gameObject.GetComponent<boxMovement>();
+				boxMovement box = col.gameObject.GetComponent<boxMovement>();
 				
 				// Only catches boxes while the bubble is low, below local y 2.
 				if( transform.localPosition.y < 2.0f ) {
 					Destroy(col.gameObject);
 					GetComponent<tk2dUIDragItem>().ButtonRelease();
-					BoxType spriteNo = bM.spriteNumber;
+					BoxType spriteNo = box.spriteNumber;
 					childBox_.SetActive(true);
 					// Chemical sprite is the fallback for types not in the switch.
 					Sprite sprite = specialBoxes[0];

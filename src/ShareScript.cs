@@ -40,8 +40,8 @@ public class ShareScript : MonoBehaviour {
 
 	private void TwitterShare(){
 		SoundManager.SharedInstance.PlayButtonEffect ();
-		string shareTest = getTwitterShareText ();
-		SocialManager.SharedInstance.TweetScore (shareTest);
+		string shareText = getTwitterShareText ();
+		SocialManager.SharedInstance.TweetScore (shareText);
 	}
 
 	string getShareText()

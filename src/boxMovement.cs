@@ -226,8 +226,7 @@ public class boxMovement : MonoBehaviour {
     void animationCallBack() {
         GameObject truckObj = GamePlayManager.SharedInstance.trucks[(int)spriteNumber];
         Truck tScript = truckObj.GetComponent<Truck>();
-        bool tmpMeganet = tScript.isMagnet_;
-        if (tmpMeganet && !tScript.isLeaving_) {
+        if (tScript.isMagnet_ && !tScript.isLeaving_) {
             applyMagnet();
         }
         isChildEnabled_ = true;
