@@ -13,7 +13,7 @@ public class UnityAdsManager : MonoBehaviour {
 
 
     public void Awake() {
-        #if ONBORD_IPHONE
+        #if UNITY_IPHONE
         string gameId = gameID_iOS;
         #else
         string gameId = gameID_Adroid;
