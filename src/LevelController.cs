@@ -30,11 +30,11 @@ public class LevelController : MonoBehaviour
     /// </summary>
     private void UpdateLevelStates() {
         int unLockLevelsTotal = GameManager.SharedInstance.UnLockLevelsTotal;
-        int stageMultipler = GameManager.SharedInstance.CurrentStage - 1;
+        int stageMultiplier = GameManager.SharedInstance.CurrentStage - 1;
 
-        int unlockLevels = unLockLevelsTotal - stageMultipler * 15;
-        if(unlockLevels > 15) {
-            unlockLevels = 15;
+        int unlockLevels = unLockLevelsTotal - stageMultiplier * GameManager.SharedInstance.TotalLevels;
+        if(unlockLevels > GameManager.SharedInstance.TotalLevels) {
+            unlockLevels = GameManager.SharedInstance.TotalLevels;
         }
 
         if(unlockLevels < 0) {
@@ -59,7 +59,7 @@ public class LevelController : MonoBehaviour
             slicedSprite.SetSprite(20);
 
             // The label is the global level number: button 3 of stage 2 reads 18.
-            levelText.text = (i + (stageMultipler * 15)).ToString();
+            levelText.text = (i + (stageMultiplier * GameManager.SharedInstance.TotalLevels)).ToString();
         }
     }
 }

@@ -125,11 +125,11 @@ public class LevelData
 		}
 	
 		IDictionary powersDictionary = power_obj;
-		int powers_count = powersDictionary.Count - 1;
-		Debug.Log (">>>>>>>> : " + powers_count);
+		int powersCount = powersDictionary.Count - 1;
+		Debug.Log (">>>>>>>> : " + powersCount);
 		
-		if (powers_count > 0) {
-			targets ["Powers"] = powers_count;
+		if (powersCount > 0) {
+			targets ["Powers"] = powersCount;
 		}
 	}
 
@@ -137,8 +137,7 @@ public class LevelData
 	
 		if (boxCounts.Contains (key)) {
 
-			int count = (int)boxCounts[key];
-			return count;
+			return (int)boxCounts[key];
 				
 		}	
 

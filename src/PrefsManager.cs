@@ -13,7 +13,6 @@ public class PrefsManager {
 	public static void Save<T>(string name, T instance)
 	{
 		var serializer = new XmlSerializer(typeof(T));
-		;
 		using (MemoryStream stream = new MemoryStream()) {
 			serializer.Serialize (stream, instance);
 			PlayerPrefs.SetString (name, Encoding.ASCII.GetString (stream.ToArray ()));

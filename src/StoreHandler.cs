@@ -6,9 +6,6 @@ using UnityEngine;
 /// </summary>
 public class StoreHandler : MonoBehaviour {
     
-    public StoreHandler() {
-    }
-    
     // Use this for initialization
     void Start() {
     }

@@ -22,9 +22,6 @@ public class Truck : MonoBehaviour {
 
     public GameObject progressbarObj;
     
-    public Truck() {
-    }
-    
     // Use this for initialization
     void Start() {
         state_ = TruckState.Idle;

@@ -8,9 +8,6 @@ public class TutorialScreen : MonoBehaviour {
     public SpriteRenderer spriteRenderer;
     public GameObject objective;
     
-    public TutorialScreen() {
-    }
-    
     // Use this for initialization
     void Start() {
         // new_box is offset by 5, so a value of 7 loads Tutorial_Box_2; 6 or less shows no box
