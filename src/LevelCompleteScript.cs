@@ -39,8 +39,8 @@ public class LevelCompleteScript : MonoBehaviour {
 		JsonData boxesCount = levelData.boxes_obj;
 		// The box objectives are a JSON object whose keys are box numbers. Key "0" is skipped, but
 		// its slot in boxes[] stays aligned with the position of the key.
-		System.Collections.IDictionary  dictionary = boxesCount;
-        System.Collections.IList dictKeys = (System.Collections.IList)dictionary.Keys;
+		IDictionary dictionary = boxesCount;
+        IList dictKeys = (IList)dictionary.Keys;
         int keyCount = dictionary.Keys.Count;
         Debug.Log(keyCount);
         for (int keyIndex = 0; keyIndex < keyCount; keyIndex += 1)

@@ -35,9 +35,6 @@ public class PageController : MonoBehaviour
         if (totalPages == 1)
         {
             prvAndNextButtons[1].SetActive(false);
-            for (int i = 0; i < totalPages; i++)
-            {
-            }
         }
     }
 	
